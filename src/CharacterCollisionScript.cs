@@ -117,7 +117,7 @@ public class CharacterCollisionScript : MonoBehaviour {
 					gamePlayScript.SendMessage("OnUserLose");
 				}
 				else if(GameManagerScript.opponentTeamStarsCount==1){
-					gamePlayScript.SendMessage("ChangeRoundImage","opponentTeam");
+					gamePlayScript.SendMessage("ChangeRoundImage","RoundLoss");
 				}
 				// Sorting by name lights the stars in a fixed order. With 2 stars, the first two
 				// faces are shown, so at least that many tagged faces must exist.
@@ -142,7 +142,7 @@ public class CharacterCollisionScript : MonoBehaviour {
 					gamePlayScript.SendMessage("OnUserWon");
 				}
 				else if(GameManagerScript.myTeamStarsCount==1){
-					gamePlayScript.SendMessage("ChangeRoundImage","myTeam");
+					gamePlayScript.SendMessage("ChangeRoundImage","RoundWon");
 				}
 				GameObject[] arrFace= GameObject.FindGameObjectsWithTag("MyTeam").OrderBy(go=>go.name).ToArray();
 				for(int p=0;p<GameManagerScript.myTeamStarsCount;p++)
@@ -153,6 +153,7 @@ public class CharacterCollisionScript : MonoBehaviour {
 			}
 		else if(gamePlayScript.players.Count == 1){
 			iTween.RotateTo(gamePlayScript.players[0].gameObject,new Vector3(0,0,0),0.1f);
+			StartCoroutine(GameOver());
 
 			gamePlayScript.players[0].transform.position = winnerPos.transform.position;
 
@@ -172,7 +173,7 @@ public class CharacterCollisionScript : MonoBehaviour {
 							gamePlayScript.SendMessage("OnUserWon");
 						}
 						else if(GameManagerScript.myTeamStarsCount==1){
-							gamePlayScript.SendMessage("ChangeRoundImage","myTeam");
+							gamePlayScript.SendMessage("ChangeRoundImage","RoundWon");
 				}
 						winnerTeamText.text = "My team wins "+GameManagerScript.myTeamStarsCount;
 						GameObject[] arrFace= GameObject.FindGameObjectsWithTag("MyTeam").OrderBy(go=>go.name).ToArray();
@@ -194,7 +195,7 @@ public class CharacterCollisionScript : MonoBehaviour {
 						gamePlayScript.SendMessage("OnUserLose");
 					}
 					else if(GameManagerScript.opponentTeamStarsCount==1){
-						gamePlayScript.SendMessage("ChangeRoundImage","opponentTeam");
+						gamePlayScript.SendMessage("ChangeRoundImage","RoundLoss");
 					}
 					winnerTeamText.text = "Opponent team wins "+GameManagerScript.opponentTeamStarsCount;
 

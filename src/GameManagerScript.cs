@@ -9,7 +9,8 @@ public class GameManagerScript : MonoBehaviour {
 		public List<GameObject> displaySprites; 
 		public List<GameObject> allCharacters;
 		/// <summary>
-		/// Static, so the stars carry over between round scenes until a rematch sets them to 0.
+		/// Static, so the stars carry over between round scenes until a rematch or a new match sets
+		/// them to 0.
 		/// </summary>
 		public static int myTeamStarsCount = 0;
 		public static int opponentTeamStarsCount = 0;
@@ -21,6 +22,8 @@ public class GameManagerScript : MonoBehaviour {
 				// null until then.
 				dispSpritesName = new ArrayList ();
 				allCharctersSpritesName = new ArrayList ();
+				myTeamStarsCount = 0;
+				opponentTeamStarsCount = 0;
 
 
 		}

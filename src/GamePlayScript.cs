@@ -183,6 +183,7 @@ public class GamePlayScript : MonoBehaviour {
 		
 		// This plays this object's own AudioSource, not the "Audio Source" object used above.
 		GetComponent<AudioSource> ().audio.Play ();
+		StartCoroutine (ShowRandomColliders ());
 	}
 	
 	void SetCharactersMass ()

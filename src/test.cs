@@ -11,7 +11,7 @@ public class test : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-
+        SetCollidersActive();
     }
 
     void SetCollidersActive()
