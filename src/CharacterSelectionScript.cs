@@ -259,6 +259,7 @@ public class CharacterSelectionScript : MonoBehaviour {
 						// opponent pool.
 						x1 -= 1;
 						Debug.Log("x1-- "+x1);
+						OpenGameStartPanel();
 										btnObj.GetComponent<Image> ().sprite = Resources.Load<Sprite> ("OtherSprites/Selection_Recovered");
 
 						btnObj.transform.parent.Find("CharacterSelection").gameObject.SetActive(false);								
