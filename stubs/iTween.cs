@@ -12,10 +12,18 @@ public class iTween : MonoBehaviour
 
     public static void RotateTo(GameObject target, Vector3 angles, float time) { Add(target, true, target.transform.rotation.eulerAngles, angles, time); }
 
-    /// <summary>A new tween replaces the one of the same kind that is still running on that object.</summary>
+    /// <summary>
+    /// A new tween replaces the one of the same kind still running on that object, unless that one
+    /// already goes to the same target: then it runs on, so a call made every frame turns or moves.
+    /// </summary>
     static void Add(GameObject target, bool rotate, Vector3 from, Vector3 to, float time)
     {
-        foreach (Component running in target.components.ToArray()) if (running is iTween tween && tween.rotate == rotate) Destroy(tween);
+        foreach (Component running in target.components.ToArray())
+        {
+            if (!(running is iTween tween) || tween.rotate != rotate) continue;
+            if (tween.to.Equals(to)) return;
+            Destroy(tween);
+        }
         iTween added = target.AddComponent<iTween>();
         added.rotate = rotate;
         added.from = from;
