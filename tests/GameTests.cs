@@ -90,7 +90,7 @@ public class GameTests
         Run("click PurchaseButton");
         Assert.Equal(1, PlayerPrefs.GetInt("PurchasedItem"));
         Assert.Null(Find("PurchasePanel"));
-        Assert.False(selection.lockedImages.Any(l => l.activeSelf));
+        Assert.DoesNotContain(selection.lockedImages, l => l.activeSelf);
         Assert.True(selection.lockedCharacterTicks.All(t => t.activeSelf));
 
         Run("key Escape", "click NextButton");
