@@ -40,6 +40,7 @@ public class GamePlayMenuScript : MonoBehaviour {
 	
 	
 	public void OnExitBtnClick() {
+		Time.timeScale = 1;
 		Application.LoadLevel ("MenuScene");
 	}
 	
@@ -66,6 +67,7 @@ public class GamePlayMenuScript : MonoBehaviour {
 
 		public void OnMainMenuBtnClick() {
 
+			Time.timeScale = 1;
 			Application.LoadLevel ("MenuScene");
 		}
 

@@ -317,7 +317,7 @@ public class GamePlayScript : MonoBehaviour {
 					movePlayer (Vector3.right);
 					txt.text = "Right >> " + Input.acceleration.x;
 				}
-				else if (Input.acceleration.y < 0.5f)
+				else if (Input.acceleration.y < -0.5f)
 				{
 					movePlayer (Vector3.down);
 					txt.text = "Down >> " + Input.acceleration.y;

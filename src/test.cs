@@ -38,7 +38,7 @@ public class test : MonoBehaviour
 
         for (int i = 0; i < rnd; i++)
         {
-            int rnd3 = Random.Range(0, collidingObjectsLeft.Count - 1);
+            int rnd3 = Random.Range(0, collidingObjectsLeft.Count);
 
             collidingObjectsLeft[rnd3].GetComponent<BoxCollider2D>().enabled = true;
             p1++;
@@ -47,7 +47,7 @@ public class test : MonoBehaviour
         }
         for (int i = 0; i < rnd2; i++)
         {
-            int rnd3 = Random.Range(0, collidingObjectsRight.Count - 1);
+            int rnd3 = Random.Range(0, collidingObjectsRight.Count);
 
             collidingObjectsRight[rnd3].GetComponent<BoxCollider2D>().enabled = true;
             p1++;

@@ -131,6 +131,7 @@ public class GameTests
     public void TiltingPushesAndTurnsTheFightersAndAShakeWakesAFrozenOne()
     {
         StartMatch();
+        Assert.All(Game.players, p => Assert.Equal(0, p.rigidbody2D.velocity.y));
         Run("tilt 1 0 0", "wait 1");
         Assert.All(Game.players, p => Assert.True(p.rigidbody2D.velocity.x > 0 && p.transform.rotation.eulerAngles.z < 0));
         Assert.Equal("Right >> 1", Game.txt.text);
@@ -220,6 +221,7 @@ public class GameTests
     public void TwoStarsEndTheMatchOnTheStageAndTheLastFighterStandingIsFrozen()
     {
         StartMatch(1, 0);
+        Run("tilt 0 -1 0");
         Hit("RightCollision1", 3, 4, 5);
         Hit("LeftCollision1", 6, 7, 8, 9, 10);
         Hit("CharactersStage", 2);
@@ -270,8 +272,9 @@ public class GameTests
         Run("click RematchBtn");
         Assert.NotSame(round, Game);
         Assert.Equal(0, GameManagerScript.myTeamStarsCount + GameManagerScript.opponentTeamStarsCount);
-        Run("click ExitBtn");
+        Run("click PauseBtn", "click ExitBtn");
         Assert.Equal("MenuScene", Application.loadedLevelName);
+        Assert.Equal(1, Time.timeScale);
     }
 
     [Fact]
