@@ -29,7 +29,7 @@ public class CollisionScript : MonoBehaviour {
 				// Looked up on every collision because the panel lives in the gameplay scene.
 				gamePlayScript =  GameObject.Find("GamePlayPanel").GetComponent<GamePlayScript>();
 				if (col.gameObject.tag == "FloorColliders") {
-			GameObject.Find ("Audio Source").GetComponent<AudioSource> ().clip = (AudioClip)Resources.Load ("Sounds/GameSounds/hitmat_new") as AudioClip;
+			GameObject.Find ("Audio Source").GetComponent<AudioSource> ().clip = Resources.Load ("Sounds/GameSounds/hitmat_new") as AudioClip;
 			GameObject.Find ("Audio Source").GetComponent<AudioSource> ().Play ();
 				}
 
@@ -159,9 +159,9 @@ public class CollisionScript : MonoBehaviour {
 		/// </summary>
 		IEnumerator PlayWrestlerEliminationSound(){
 			
-			GameObject.Find("Audio Source").GetComponent<AudioSource>().audio.PlayOneShot((AudioClip)Resources.Load("Sounds/GameSounds/Sound_Menu_" + gameObject.GetComponent<Image>().sprite.name) as AudioClip);
+			GameObject.Find("Audio Source").GetComponent<AudioSource>().audio.PlayOneShot(Resources.Load("Sounds/GameSounds/Sound_Menu_" + gameObject.GetComponent<Image>().sprite.name) as AudioClip);
 			yield return new WaitForSeconds (1f);
-			GameObject.Find("Audio Source").GetComponent<AudioSource>().audio.PlayOneShot((AudioClip)Resources.Load("Sounds/GameSounds/Sound_WrestlerEliminated") as AudioClip);
+			GameObject.Find("Audio Source").GetComponent<AudioSource>().audio.PlayOneShot(Resources.Load("Sounds/GameSounds/Sound_WrestlerEliminated") as AudioClip);
 									
 			
 		}

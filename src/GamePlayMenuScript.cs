@@ -12,7 +12,7 @@ public class GamePlayMenuScript : MonoBehaviour {
 		DestroyObject (GameObject.Find ("GameObject").gameObject);
 		
 		// Keeps the screen awake during play.
-		Screen.sleepTimeout = (int) SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		
 	}
 
