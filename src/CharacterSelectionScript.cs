@@ -24,12 +24,12 @@ public class CharacterSelectionScript : MonoBehaviour {
 		private GameObject[] tickBtns;
 		private GameObject[] characterImg;
 
-		private int x1;
-		private int index;
 		/// <summary>
 		/// Running count of ticked fighters, kept between 0 and 5; it is also the next free slot in
 		/// displaySprites.
 		/// </summary>
+		private int selectedCount;
+		private int index;
 		private int testPurchaseValue=1;
 		
 		// Use this for initialization
@@ -85,8 +85,8 @@ public class CharacterSelectionScript : MonoBehaviour {
 					/// The start panel shows only at exactly five picks; any other count hides it.
 					/// </summary>
 					void OpenGameStartPanel() {
-							Debug.Log ("x1 "+x1);
-							if (x1==5) {
+							Debug.Log ("x1 "+selectedCount);
+							if (selectedCount==5) {
 							startGamePanel.SetActive(true);
 							}else{
 							startGamePanel.SetActive(false);
@@ -144,28 +144,28 @@ public class CharacterSelectionScript : MonoBehaviour {
 						// breaks toggling.
 						if (btnObj.name == "TickMark") {
 								if (btnObj.GetComponent<Image> ().sprite.name == "Selection_Recovered") {
-					Debug.Log("xxxxxxxxxxxxxxxxxx "+x1);
+					Debug.Log("xxxxxxxxxxxxxxxxxx "+selectedCount);
 
 						// A sixth tick is refused, but the background below still changes.
-						if(x1<5)
+						if(selectedCount<5)
 						{
 						Debug.Log("x1 < 5");
 										btnObj.GetComponent<Image> ().sprite = Resources.Load<Sprite> ("OtherSprites/Selection");
 						btnObj.transform.parent.FindChild("CharacterSelection").gameObject.SetActive(true);
 
-									Debug.Log (". . "+gameManagerScript.displaySprites[x1]);
+									Debug.Log (". . "+gameManagerScript.displaySprites[selectedCount]);
 
-								// Writes into slot x1, so displaySprites must already hold at
+								// Writes into slot selectedCount, so displaySprites must already hold at
 								// least five entries.
-								gameManagerScript.displaySprites[x1] = btnObj.transform.parent.FindChild ("CharacterImage").gameObject;
-						Debug.Log("x1 "+x1 +"... "+gameManagerScript.displaySprites[x1].GetComponent<Image> ().sprite.name);
+								gameManagerScript.displaySprites[selectedCount] = btnObj.transform.parent.FindChild ("CharacterImage").gameObject;
+						Debug.Log("x1 "+selectedCount +"... "+gameManagerScript.displaySprites[selectedCount].GetComponent<Image> ().sprite.name);
 
 
 						// The name list gets no duplicates, which keeps the Remove on untick
 						// balanced.
-						if (!GameManagerScript.dispSpritesName.Contains(gameManagerScript.displaySprites[x1].GetComponent<Image> ().sprite.name)) {
+						if (!GameManagerScript.dispSpritesName.Contains(gameManagerScript.displaySprites[selectedCount].GetComponent<Image> ().sprite.name)) {
 								Debug.Log("not contains");
-									GameManagerScript.dispSpritesName.Add(gameManagerScript.displaySprites[x1].GetComponent<Image> ().sprite.name);
+									GameManagerScript.dispSpritesName.Add(gameManagerScript.displaySprites[selectedCount].GetComponent<Image> ().sprite.name);
 							
 							}
 						else{
@@ -174,9 +174,9 @@ public class CharacterSelectionScript : MonoBehaviour {
 
 						// Whatever stays in allCharacters becomes the opponent team, so a picked
 						// fighter must leave it.
-						gameManagerScript.allCharacters.Remove(gameManagerScript.displaySprites[x1]);
-						x1++;
-						Debug.Log("x1++ "+x1);
+						gameManagerScript.allCharacters.Remove(gameManagerScript.displaySprites[selectedCount]);
+						selectedCount++;
+						Debug.Log("x1++ "+selectedCount);
 						OpenGameStartPanel();
 						}
 						// Fighters 1 to 12 draw on the first background section and 13 to 15 on
@@ -255,10 +255,10 @@ public class CharacterSelectionScript : MonoBehaviour {
 
 			else if (btnObj.GetComponent<Image> ().sprite.name == "Selection") {
 
-						// Untick: x1 drops first, then the picked fighter goes back to the
+						// Untick: selectedCount drops first, then the picked fighter goes back to the
 						// opponent pool.
-						x1 -= 1;
-						Debug.Log("x1-- "+x1);
+						selectedCount -= 1;
+						Debug.Log("x1-- "+selectedCount);
 						OpenGameStartPanel();
 										btnObj.GetComponent<Image> ().sprite = Resources.Load<Sprite> ("OtherSprites/Selection_Recovered");
 
@@ -294,7 +294,7 @@ public class CharacterSelectionScript : MonoBehaviour {
 						if (btnObj.name == "BackBtn") {
 								
 								startGamePanel.SetActive (false);
-					Debug.Log("x1 "+x1);
+					Debug.Log("x1 "+selectedCount);
 								
 						}
 
