@@ -6,7 +6,7 @@ public class test : MonoBehaviour
 {
     public List<GameObject> collidingObjectsLeft;
     public List<GameObject> collidingObjectsRight;
-    int p1;
+    int enabledCount;
 
     // Use this for initialization
     void Start()
@@ -30,28 +30,28 @@ public class test : MonoBehaviour
             g.GetComponent<BoxCollider2D>().enabled = false;
         }
 
-        // Integer Random.Range excludes its upper bound, so with 5 left objects rnd falls between
-        // 0 and 2.
-        int rnd = Random.Range(0, collidingObjectsLeft.Count - 2);
-        int rnd2 = Random.Range(0, collidingObjectsRight.Count - 2);
+        // Integer Random.Range excludes its upper bound, so with 5 left objects leftCount falls
+        // between 0 and 2.
+        int leftCount = Random.Range(0, collidingObjectsLeft.Count - 2);
+        int rightCount = Random.Range(0, collidingObjectsRight.Count - 2);
         
 
-        for (int i = 0; i < rnd; i++)
+        for (int i = 0; i < leftCount; i++)
         {
-            int rnd3 = Random.Range(0, collidingObjectsLeft.Count);
+            int index = Random.Range(0, collidingObjectsLeft.Count);
 
-            collidingObjectsLeft[rnd3].GetComponent<BoxCollider2D>().enabled = true;
-            p1++;
+            collidingObjectsLeft[index].GetComponent<BoxCollider2D>().enabled = true;
+            enabledCount++;
             // Removing the object just enabled keeps it from being picked again in this loop.
-            collidingObjectsLeft.RemoveAt(rnd3);
+            collidingObjectsLeft.RemoveAt(index);
         }
-        for (int i = 0; i < rnd2; i++)
+        for (int i = 0; i < rightCount; i++)
         {
-            int rnd3 = Random.Range(0, collidingObjectsRight.Count);
+            int index = Random.Range(0, collidingObjectsRight.Count);
 
-            collidingObjectsRight[rnd3].GetComponent<BoxCollider2D>().enabled = true;
-            p1++;
-            collidingObjectsRight.RemoveAt(rnd3);
+            collidingObjectsRight[index].GetComponent<BoxCollider2D>().enabled = true;
+            enabledCount++;
+            collidingObjectsRight.RemoveAt(index);
         }
     }
 
@@ -59,9 +59,9 @@ public class test : MonoBehaviour
     void Update()
     {
         // The count resets only when it equals exactly 4 at the moment Update runs.
-        if(p1.ToString() == "4")
+        if(enabledCount.ToString() == "4")
         {
-            p1 = 0;
+            enabledCount = 0;
         }
     }
 }
