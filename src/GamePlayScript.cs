@@ -8,8 +8,8 @@ public class GamePlayScript : MonoBehaviour {
 	
 	private GameManagerScript gameManagerScript;
 	
-	public int myTeamCount = 5; //stars count of my team
-	public int opponentTeamCount = 5; //stars count of opponent team
+	public int myTeamCount = 5; //fighters of my team still in the ring
+	public int opponentTeamCount = 5; //fighters of opponent team still in the ring
 	public List<GameObject> players;
 	public List<GameObject> thumbNails;
 	public Sprite[]         starsArray;
@@ -327,28 +327,24 @@ public class GamePlayScript : MonoBehaviour {
 	}
 	public void movePlayer (Vector3 vector)
 	{
-		float s = 1000;
 		// The force is applied every frame. A tilt gives 1000 along one axis, and a shake gives
 		// 20000 upward.
-		Vector3 tmp = vector * s;
+		Vector3 force = vector * 1000;
 		
 		foreach (GameObject player in players)
 		{
 			// Both shaking and tilting up give a y above 800, so either one sets this text.
-			if (tmp.y > 800)
+			if (force.y > 800)
 			{
 				txt1.text = "more force";
 			}
-			player.rigidbody2D.AddForce (tmp);
-			forceText.text = tmp.ToString ();	// To know the values of the V3 of the gameobject
+			player.rigidbody2D.AddForce (force);
+			forceText.text = force.ToString ();	// To know the values of the V3 of the gameobject
 		}
-		
-		float x = vector.x;
-		float y = vector.y;
 		
 		// Direction vectors have components of exactly -1, 0 or 1, so their string forms match
 		// these literals.
-		if (x.ToString() == "-1")
+		if (vector.x.ToString() == "-1")
 		{
 			foreach (GameObject player in players)
 			{
@@ -357,7 +353,7 @@ public class GamePlayScript : MonoBehaviour {
 				iTween.RotateTo(player, new Vector3 (0, 0, 60), 5);
 			}
 		}
-		if (x.ToString() == "1")
+		if (vector.x.ToString() == "1")
 		{
 			foreach (GameObject player in players)
 			{
@@ -365,7 +361,7 @@ public class GamePlayScript : MonoBehaviour {
 			}
 		}
 		
-		if (y.ToString() == "-1")
+		if (vector.y.ToString() == "-1")
 		{
 			foreach (GameObject player in players)
 			{
@@ -455,13 +451,13 @@ public class GamePlayScript : MonoBehaviour {
 		Debug.Log ("testStrs");
 		GameObject[] objStars= GameObject.FindGameObjectsWithTag ("Stars");
 		Debug.Log(objStars.Length);
-		// The upper bound is exclusive, so s1 can be 0 and show nothing. For example, with 3 stars
-		// s1 is 0, 1 or 2.
-		int s1 = Random.Range (0, objStars.Length);
-		Debug.Log ("s1 " + s1);
-		for (int i =0; i <s1; i++)
+		// The upper bound is exclusive, so flashCount can be 0 and show nothing. For example, with
+		// 3 stars flashCount is 0, 1 or 2.
+		int flashCount = Random.Range (0, objStars.Length);
+		Debug.Log ("s1 " + flashCount);
+		for (int i =0; i <flashCount; i++)
 		{
-			int rnd = Random.Range (0, s1);
+			int rnd = Random.Range (0, flashCount);
 			objStars[rnd].GetComponent<Image>().enabled = true;
 			Debug.Log ("objStars[rnd] " + objStars[rnd].GetComponent<Image>().sprite.name);
 			yield return new WaitForSeconds (2);
