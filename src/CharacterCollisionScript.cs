@@ -236,9 +236,9 @@ public class CharacterCollisionScript : MonoBehaviour {
 		}
 		else if(fallCharacterLeft){
 			DEBUG.Log("fall left");
-			int rand2 = Random.Range(0,6);
-			DEBUG.Log("left "+rand2);
-			if(rand2 != 0){
+			int rand = Random.Range(0,6);
+			DEBUG.Log("left "+rand);
+			if(rand != 0){
 				DEBUG.Log("not zero left");
 				iTween.MoveTo(gameObject,fallCharactersLeft.transform.position,0.4f);
 				fallCharacterLeft = false;
